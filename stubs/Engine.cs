@@ -230,6 +230,11 @@ namespace UnityEngine
         /// </summary>
         public static IReadOnlyList<GameObject> objects => scene;
 
+        /// <summary>
+        /// The components of an object, as the engine's inspector would list them.
+        /// </summary>
+        public static IReadOnlyList<Component> Components(GameObject g) => g.components;
+
         public static void RegisterScene(int index, Action build) => builders[index] = build;
 
         /// <summary>
