@@ -107,9 +107,8 @@ public class ArrowController : MonoBehaviour
 
                 }
             }
-            // This runs even for enemy arrows and for magic arrows that already dealt damage,
-            // which freezes them in place on the head.
-            gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+            // This freezes enemy arrows in place on the head; a magic arrow flies on.
+            if (!isMagicArrow) gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
 
         }
