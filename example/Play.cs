@@ -36,15 +36,15 @@ public static class Play
                 return;
             }
         }
-        catch (FormatException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException)
         {
             Console.WriteLine("can't read: " + line);
             return;
         }
-        catch (ArgumentException)
+        catch (Exception e)
         {
-            Console.WriteLine("can't read: " + line);
-            return;
+            // As on the engine, a script's error is logged and play goes on.
+            Console.WriteLine("[error] " + e.GetType().Name + ": " + e.Message);
         }
         Show();
     }
