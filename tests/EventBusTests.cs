@@ -1,8 +1,6 @@
 using UnityEngine.Events;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class EventBusTests
 {
     [Fact]

@@ -175,19 +175,6 @@ public class GameTests
     }
 
     [Fact]
-    public void WalkBotsLoseTwoOnTheHeadAndOneOnTheBody()
-    {
-        GameController game = Scenes.Game();
-        game.isZomby = true;
-        Scenes.Commands("wait 15");
-        WalkBotController walker = Object.FindObjectOfType<WalkBotController>();
-        Scenes.Commands("swipe -150 0", "touch Arrow BodyWalkBot");
-        Assert.Equal(1, walker.hp);
-        Scenes.Commands("swipe -150 0", "touch Arrow HeadWalkBot");
-        Assert.Equal(-1, walker.hp);
-    }
-
-    [Fact]
     public void BotsShootEveryTwoSecondsAndDieOnceWithAReplacement()
     {
         GameController game = Scenes.Game();
@@ -448,7 +435,10 @@ public class GameTests
         Scenes.Commands("wait 1");
         Assert.Equal(x - 50f / 80, walker.transform.position.x, 3);
 
+        Scenes.Commands("swipe -150 0", "touch Arrow BodyWalkBot");
+        Assert.Equal(1, walker.hp);
         string printed = Scenes.Commands("swipe -150 0", "touch Arrow HeadWalkBot", "wait 1");
+        Assert.Equal(-1, walker.hp);
         Assert.Equal(1, Scenes.Count(printed, "[sound] SoundDeath1") + Scenes.Count(printed, "[sound] SoundDeathZombie"));
         Assert.True(game.isNewZombie);
         Scenes.Commands("wait 1.1");

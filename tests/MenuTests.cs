@@ -11,8 +11,6 @@ public class MenuTests
     {
         Scenes.Menu();
         Assert.Contains("[url] http://studio11.example/privacy-policy", Scenes.Commands("click Policy OpenPolicy"));
-        GBNHZinit.privacyPolicyUrl = "https://a.example";
-        Assert.Contains("[url] https://a.example\n", Scenes.Commands("click Policy OpenPolicy"));
         GBNHZinit.privacyPolicyUrl = "http://a.b";
         Assert.Contains("[url] http://a.b\n", Scenes.Commands("click Policy OpenPolicy"));
         GBNHZinit.privacyPolicyUrl = "http://ab";

@@ -3,6 +3,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine's state is global, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Starts the start program's scenes afresh, with no saved progress, and plays its commands.
