@@ -63,11 +63,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys a GameObject, or the object of a component, at the end of the frame.
+        /// Destroys a GameObject with its children at the end of the frame.
         /// </summary>
-        public static void Destroy(Object obj) => Host.doomed.Add(obj is Component c ? c.gameObject : obj);
+        public static void Destroy(Object obj) => Host.doomed.Add(obj);
 
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
         public static T FindObjectOfType<T>() where T : Object =>
             Host.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
@@ -149,8 +149,6 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
 
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 
         public bool CompareTag(string tag) => go.CompareTag(tag);
 

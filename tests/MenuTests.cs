@@ -77,12 +77,13 @@ public class MenuTests
     [Fact]
     public void LoadParametrsStaysAloneAddsMoneyAndClearsTheProgress()
     {
-        Scenes.Menu();
-        Scenes.Commands("click LoadParametrs AdMoney");
-        Assert.Equal(10000, PlayerPrefs.GetInt("money", 0));
+        Scenes.Game();
+        PlayerPrefs.SetInt("money", 5);
+        Scenes.Commands("click GameController btnMenu", "click LoadParametrs AdMoney");
+        Assert.Equal(10005, PlayerPrefs.GetInt("money", 0));
         SceneManager.LoadScene(1);
         Host.Frame(0.02f);
-        Assert.Equal(10000, GameController.Instance.money);
+        Assert.Equal(10005, GameController.Instance.money);
 
         PlayerPrefs.SetInt("countArrows1", 3);
         Scenes.Commands("click GameController btnMenu", "click LoadParametrs Cleare");
