@@ -57,7 +57,7 @@ public static class Layout
         game.imagePadlogHats = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            game.buttonHats[i] = Make("HatButton" + i, game.windowInventory).AddComponent<Button>();
+            game.buttonHats[i] = Label("HatButton" + i, game.windowInventory, "hat").gameObject.AddComponent<Button>();
             game.buttonHats[i].interactable = false;
             game.imagePadlogHats[i] = Label("Hat" + i, game.windowInventory, "chosen").gameObject;
             game.imagePadlogHats[i].SetActive(false);

@@ -63,7 +63,8 @@ public static class Play
 
     /// <summary>
     /// A button's click: calls the public method of the named object's script (or SetActive of the
-    /// object itself) with the number, when given; then a frame runs.
+    /// object itself) with the number, when given; then a frame runs. An inventory button that is
+    /// off does nothing.
     /// </summary>
     static bool Click(string name, string method, float? number)
     {
@@ -76,6 +77,12 @@ public static class Play
         foreach (object script in Host.Components(target).Prepend<object>(target))
         {
             MethodInfo found = script.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == count);
+            Button button = InventoryButton(script, method, number);
+            if (found != null && button?.interactable == false)
+            {
+                Console.WriteLine("the button is off: " + button.name);
+                return true;
+            }
             if (found != null)
             {
                 Type type = count == 0 ? null : found.GetParameters()[0].ParameterType;
@@ -86,6 +93,25 @@ public static class Play
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// The inventory's button that makes this call, if one does: the game turns a button off while
+    /// the player owns none of its item.
+    /// </summary>
+    static Button InventoryButton(object script, string method, float? number)
+    {
+        if (!(script is GameController game) || number == null)
+        {
+            return null;
+        }
+        int n = Convert.ToInt32(number.Value);
+        return method switch
+        {
+            "ChooseArrow" => game.arrowsButtons[n],
+            "ChooseHat" => n == 0 ? game.btnFirstHelm : game.buttonHats[n],
+            _ => null
+        };
     }
 
     /// <summary>

@@ -266,8 +266,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame: trigger stays, then Start and Update of every enabled script on an active
-        /// object in creation order, then the frame's destroys.
+        /// Runs one frame: trigger stays (none while time is stopped, as physics does not step), then
+        /// Start and Update of every enabled script on an active object in creation order, then the
+        /// frame's destroys.
         /// </summary>
         public static void Frame(float seconds)
         {
@@ -275,7 +276,8 @@ namespace UnityEngine
             Time.unscaledTime += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             contacts.RemoveAll(c => !Touching(c.Item1, c.Item2));
-            foreach ((Collider2D a, Collider2D b) in contacts.ToList())
+            List<(Collider2D, Collider2D)> stays = Time.timeScale == 0 ? new() : contacts.ToList();
+            foreach ((Collider2D a, Collider2D b) in stays)
             {
                 Tell(a.gameObject, "OnTriggerStay2D", b);
                 Tell(b.gameObject, "OnTriggerStay2D", a);
@@ -298,10 +300,11 @@ namespace UnityEngine
         /// <summary>
         /// Reports that two enabled colliders on active objects touch: OnTriggerEnter2D goes to the
         /// scripts of both objects, then OnTriggerStay2D every later frame while they still touch.
+        /// While time is stopped physics does not step, and a contact sends nothing.
         /// </summary>
         public static void Touch(Collider2D a, Collider2D b)
         {
-            if (!Touching(a, b)) return;
+            if (!Touching(a, b) || Time.timeScale == 0) return;
             contacts.Add((a, b));
             Tell(a.gameObject, "OnTriggerEnter2D", b);
             Tell(b.gameObject, "OnTriggerEnter2D", a);

@@ -7,9 +7,8 @@ public class GameTests
 {
     static BotController Bot(GameController game) => game.currentBot.GetComponent<BotController>();
 
-    static void Load(GameController game, int arrow, int count)
+    static void Choose(int arrow)
     {
-        game.countArrows[arrow] = count;
         Scenes.Commands("click GameController ChangeIsChoose", "click GameController ChooseArrow " + arrow);
     }
 
@@ -93,8 +92,8 @@ public class GameTests
     [Fact]
     public void ShotsSpendTwoWithTheDoubleShotHatAndFallBackToArrowZero()
     {
-        GameController game = Scenes.Game();
-        Load(game, 1, 3);
+        GameController game = Scenes.Game(("countArrows1", 3), ("hat3", 1));
+        Choose(1);
         Scenes.Commands("click GameController ChooseHat 2");
         GameObject clone = game.clonArrow;
         Scenes.Commands("swipe -150 0");
@@ -126,9 +125,9 @@ public class GameTests
     [Fact]
     public void AMagicArrowFliesOnAndATargetStopsAnArrow()
     {
-        GameController game = Scenes.Game();
+        GameController game = Scenes.Game(("countArrows3", 2));
         BotController bot = Bot(game);
-        Load(game, 3, 2);
+        Choose(3);
         GameObject magic = game.arrowGameObj;
         string printed = Scenes.Commands("swipe -150 0", "touch Arrow Head");
         Assert.Contains("[sound] SoundMagic", printed);
@@ -144,11 +143,11 @@ public class GameTests
     [Fact]
     public void FireAndBombArrowsLeaveFireOrAnExplosion()
     {
-        GameController game = Scenes.Game();
-        Load(game, 1, 1);
+        Scenes.Game(("countArrows1", 1), ("countArrows2", 1));
+        Choose(1);
         Scenes.Commands("swipe -150 0", "touch Arrow Body");
         Assert.NotNull(GameObject.Find("Fire(Clone)"));
-        Load(game, 2, 1);
+        Choose(2);
         Assert.Contains("[sound] SoundExplosion", Scenes.Commands("swipe -150 0", "touch Arrow Body"));
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
     }
@@ -156,7 +155,7 @@ public class GameTests
     [Fact]
     public void BotHelmetsAreKnockedOffOrBlockUnlessARamboHatIsOn()
     {
-        GameController game = Scenes.Game();
+        GameController game = Scenes.Game(("hat5", 1));
         Object.Instantiate(game.allTypesBots[1], new Vector3(5, 0, 0), Quaternion.identity);
         Object.Instantiate(game.allTypesBots[2], new Vector3(6, 0, 0), Quaternion.identity);
         GameObject helm = Host.objects.First(g => g.CompareTag("BotLightHelm"));
@@ -245,13 +244,12 @@ public class GameTests
     [Fact]
     public void EnemyArrowsOnTheHeadOnHelmsAndMagicOnes()
     {
-        GameController game = Scenes.Game();
+        GameController game = Scenes.Game(("firstHat", 2), ("hat2", 1));
         game.hpArchery = 3;
         Scenes.Commands("wait 2.1", "touch EnemyArrow PlayerHead");
         Assert.Equal(1, game.hpArchery);
 
         game.hpArchery = 2;
-        game.countFirstHat = 2;
         Scenes.Commands("click GameController ChooseHat 0", "wait 2", "touch EnemyArrow LightHelm");
         Assert.Equal(1, game.countFirstHat);
         Assert.False(game.currentLightHelm.GetComponent<Rigidbody2D>().isKinematic);
@@ -289,7 +287,7 @@ public class GameTests
         Assert.Contains("WindowGame", Scenes.Commands("click GameController ExitPause"));
         Assert.Equal(1, Time.timeScale);
 
-        Assert.Contains("WindowInventory: FirstHelm=0 (off), ArrowButton0=99999", Scenes.Commands("click GameController EnterInventory"));
+        Assert.Contains("WindowInventory: FirstHelm=0 (off), HatButton0=hat (off),", Scenes.Commands("click GameController EnterInventory"));
         Assert.Equal(0, Time.timeScale);
         Assert.DoesNotContain("WindowInventory", Scenes.Commands("click GameController ExitInventory"));
         Assert.Equal(1, Time.timeScale);
@@ -298,11 +296,8 @@ public class GameTests
     [Fact]
     public void InventoryChoosesArrowsAndHats()
     {
-        Scenes.Game();
-        PlayerPrefs.SetInt("firstHat", 1);
-        Scenes.Commands("click GameController Restart");
-        GameController game = GameController.Instance;
-        Load(game, 1, 3);
+        GameController game = Scenes.Game(("firstHat", 1), ("countArrows1", 3), ("hat8", 1), ("hat4", 1), ("hat9", 1));
+        Choose(1);
         Assert.Equal("ArrowFire(Clone)", game.arrowGameObj.name);
         Assert.Single(Host.objects, g => g.GetComponent<ArrowController>() != null && g.transform.parent == game.handArcher.transform);
 
@@ -329,6 +324,18 @@ public class GameTests
         game.countFirstHat = 0;
         Scenes.Commands("wait 0.02");
         Assert.False(game.btnFirstHelm.interactable);
+    }
+
+    [Fact]
+    public void AClickOnAnInventoryButtonThatIsOffChangesNothing()
+    {
+        GameController game = Scenes.Game();
+        GameObject arrow = game.arrowGameObj;
+        string printed = Scenes.Commands("click GameController ChooseArrow 1", "click GameController ChooseHat 0", "click GameController ChooseHat 8");
+        Assert.Equal(3, printed.Split("the button is off").Length - 1);
+        Assert.Same(arrow, game.arrowGameObj);
+        Assert.True(game.currentLightHelm == null);
+        Assert.False(game.isRambo);
     }
 
     [Fact]
@@ -394,9 +401,9 @@ public class GameTests
     [Fact]
     public void FireBurnsWhileTouchingAndGoesAfterItsTime()
     {
-        GameController game = Scenes.Game();
+        GameController game = Scenes.Game(("countArrows1", 1));
         BotController bot = Bot(game);
-        Load(game, 1, 1);
+        Choose(1);
         Scenes.Commands("swipe -150 0", "touch Arrow Body", "touch Fire Body");
         Assert.Equal(0.99f, bot.HP, 4);
         game.hpArchery = 10;
@@ -408,10 +415,21 @@ public class GameTests
     }
 
     [Fact]
+    public void NothingTouchesWhileTimeIsStopped()
+    {
+        GameController game = Scenes.Game(("countArrows1", 1));
+        Choose(1);
+        Scenes.Commands("swipe -150 0", "touch Arrow Body", "touch Fire PlayerBody", "click GameController EnterPause", "wait 1");
+        Assert.Equal(1.9f, game.hpArchery, 4);
+        game.hpArchery = 0.1f;
+        Assert.Equal(1, Scenes.Count(Scenes.Commands("click GameController ExitPause", "wait 1"), "[ad] lose"));
+    }
+
+    [Fact]
     public void AnExplosionHitsOnceInItsFirstSecondAndGoesAtTwo()
     {
-        GameController game = Scenes.Game();
-        Load(game, 2, 1);
+        GameController game = Scenes.Game(("countArrows2", 1));
+        Choose(2);
         Scenes.Commands("swipe -150 0", "touch Arrow Body", "touch Explosion PlayerBody", "wait 0.5");
         Assert.Equal(1, game.hpArchery);
         Scenes.Commands("wait 0.5", "touch Explosion PlayerHead");

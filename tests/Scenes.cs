@@ -13,11 +13,18 @@ using Xunit;
 /// </summary>
 static class Scenes
 {
-    public static GameController Game()
+    /// <summary>
+    /// Starts the game with only the given progress saved, as a player who bought it would.
+    /// </summary>
+    public static GameController Game(params (string key, int value)[] saved)
     {
         Layout.Register();
         GBNHZinit.privacyPolicyUrl = "";
         PlayerPrefs.DeleteAll();
+        foreach ((string key, int value) in saved)
+        {
+            PlayerPrefs.SetInt(key, value);
+        }
         UnityEngine.Random.InitState(7);
         SceneManager.LoadScene(1);
         Host.Frame(0.02f);
