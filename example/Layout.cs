@@ -110,8 +110,8 @@ public static class Layout
         game.lightHelm.AddComponent<BoxCollider2D>();
         Host.Prefab(game.lightHelm);
         game.arrows = new[] { Arrow("Arrow"), Arrow("ArrowFire", fire: true), Arrow("ArrowBomb", bomb: true), Arrow("ArrowMagic", magic: true) };
-        GameObject enemyArrow = Arrow("EnemyArrow");
-        game.allTypesBots = new[] { Bot("Bot", null, enemyArrow), Bot("BotLight", "BotLightHelm", enemyArrow), Bot("BotFull", "BotFullHelm", enemyArrow) };
+        GameObject[] enemyArrows = { Arrow("EnemyArrow"), Arrow("EnemyArrowFire", fire: true), Arrow("EnemyArrowBomb", bomb: true), Arrow("EnemyArrowMagic", magic: true) };
+        game.allTypesBots = new[] { Bot("Bot", null, enemyArrows), Bot("BotLight", "BotLightHelm", enemyArrows), Bot("BotFull", "BotFullHelm", enemyArrows) };
         game.particleBlood = Make("Blood");
         game.particleBlood.AddComponent<ParticlesController>().maxTime = 1;
         Host.Prefab(game.particleBlood);
@@ -209,7 +209,7 @@ public static class Layout
         return Host.Prefab(arrow);
     }
 
-    static GameObject Bot(string name, string helm, GameObject arrow)
+    static GameObject Bot(string name, string helm, GameObject[] arrows)
     {
         GameObject bot = Make(name);
         BotController controller = bot.AddComponent<BotController>();
@@ -224,7 +224,7 @@ public static class Layout
         controller.transformAfterShoot = Make("AfterShoot", bot, -0.1f, 0).transform;
         controller.hand = Make("Hand", bot, -0.1f, 0);
         controller.arrowPlace = Make("ArrowPlace", controller.hand, -0.3f, 0).transform;
-        controller.arrowGameObject = new[] { arrow };
+        controller.arrowGameObject = arrows;
         return Host.Prefab(bot);
     }
 

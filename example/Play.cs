@@ -142,13 +142,13 @@ public static class Play
 
     /// <summary>
     /// The physics finds the newest free object (no body, or one neither kinematic nor static) whose
-    /// name starts with the given one touching the first enabled collider with the tag; then a frame
+    /// name starts with the given one touching the newest enabled collider with the tag; then a frame
     /// runs.
     /// </summary>
     static bool Touch(string name, string tag)
     {
         GameObject mover = Host.objects.LastOrDefault(g => g.name.StartsWith(name) && g.activeInHierarchy && g.GetComponent<Collider2D>() != null && Free(g.GetComponent<Rigidbody2D>()));
-        Collider2D other = Host.objects.Where(g => g.CompareTag(tag) && g.activeInHierarchy).Select(g => g.GetComponent<Collider2D>()).FirstOrDefault(c => c != null && c.enabled);
+        Collider2D other = Host.objects.Where(g => g.CompareTag(tag) && g.activeInHierarchy).Select(g => g.GetComponent<Collider2D>()).LastOrDefault(c => c != null && c.enabled);
         if (mover == null || other == null)
         {
             Console.WriteLine("nothing to touch: " + name + " " + tag);

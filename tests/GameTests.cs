@@ -101,7 +101,9 @@ public class GameTests
         Assert.False(clone.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Null(clone.transform.parent);
 
-        Scenes.Commands("touch Arrow Target", "touch Arrow Target", "swipe -150 0");
+        BotController bot = Bot(game);
+        Assert.DoesNotContain("[error]", Scenes.Commands("touch Arrow Head", "touch Arrow Target", "swipe -150 0"));
+        Assert.Equal(0, bot.HP);
         Assert.Equal(0, game.countArrows[1]);
         Assert.Equal(0, game.numArrow);
     }
@@ -158,7 +160,7 @@ public class GameTests
         GameController game = Scenes.Game(("hat5", 1));
         Object.Instantiate(game.allTypesBots[1], new Vector3(5, 0, 0), Quaternion.identity);
         Object.Instantiate(game.allTypesBots[2], new Vector3(6, 0, 0), Quaternion.identity);
-        GameObject helm = Host.objects.First(g => g.CompareTag("BotLightHelm"));
+        GameObject helm = Host.objects.Last(g => g.CompareTag("BotLightHelm"));
         Scenes.Commands("swipe -150 0", "touch Arrow BotLightHelm");
         Assert.Equal("Null", helm.tag);
         Assert.False(helm.GetComponent<Rigidbody2D>().isKinematic);
@@ -256,7 +258,11 @@ public class GameTests
         Scenes.Commands("click GameController ChooseHat 1", "wait 2", "touch EnemyArrow FullHelm", "touch EnemyArrow PlayerHead");
         Assert.Equal(2, game.hpArchery);
 
-        Bot(game).currentArrow.GetComponent<ArrowController>().isMagicArrow = true;
+        game.countKills = 20;
+        for (int shots = 0; shots < 100 && Bot(game).currentArrow.name != "EnemyArrowMagic(Clone)"; shots++)
+        {
+            Scenes.Commands("wait 2");
+        }
         Scenes.Commands("wait 2", "touch EnemyArrow FullHelm", "touch EnemyArrow PlayerHead");
         Assert.Equal(1, game.hpArchery);
     }
