@@ -77,14 +77,14 @@ public static class Play
         foreach (object script in Host.Components(target).Prepend<object>(target))
         {
             MethodInfo found = script.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == count);
-            Button button = InventoryButton(script, method, number);
-            if (found != null && button?.interactable == false)
-            {
-                Console.WriteLine("the button is off: " + button.name);
-                return true;
-            }
             if (found != null)
             {
+                Button button = InventoryButton(script, method, number);
+                if (button?.interactable == false)
+                {
+                    Console.WriteLine("the button is off: " + button.name);
+                    return true;
+                }
                 Type type = count == 0 ? null : found.GetParameters()[0].ParameterType;
                 object[] args = count == 0 ? null : new[] { type == typeof(bool) ? number != 0 : Convert.ChangeType(number.Value, type) };
                 found.Invoke(script, BindingFlags.DoNotWrapExceptions, null, args, null);
