@@ -154,9 +154,7 @@ public class ArrowController : MonoBehaviour
             }
         }
 
-        // The magic branch damages the walk bot found above the collider. The normal branch
-        // damages WalkBotController.Instance, which may be a different walk bot when several
-        // exist.
+        // Both branches damage the walk bot found above the collider.
         if (col.gameObject.CompareTag("HeadWalkBot") && !isEnemyArrow)
         {
             GameController.Instance.SoundPlay("SoundHit");
@@ -182,7 +180,7 @@ public class ArrowController : MonoBehaviour
                 gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
                 gameObject.transform.parent = col.gameObject.transform;
                 GameObject particle = Instantiate(GameController.Instance.particleBlood, gameObject.GetComponent<Transform>().position - new Vector3(-0.2f, 0, 0), Quaternion.identity);
-               WalkBotController.Instance.hp-=2;
+                col.GetComponentInParent<WalkBotController>().hp -= 2;
                 particle.GetComponent<Transform>().parent = col.gameObject.GetComponent<Transform>();
                 gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
@@ -221,7 +219,7 @@ public class ArrowController : MonoBehaviour
                 gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
                 gameObject.transform.parent = col.gameObject.transform;
                 GameObject particle = Instantiate(GameController.Instance.particleBlood, gameObject.GetComponent<Transform>().position - new Vector3(-0.2f, 0, 0), Quaternion.identity);
-                WalkBotController.Instance.hp -= 1;
+                col.GetComponentInParent<WalkBotController>().hp -= 1;
                 particle.GetComponent<Transform>().parent = col.gameObject.GetComponent<Transform>();
                 gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
@@ -346,7 +344,7 @@ public class ArrowController : MonoBehaviour
                 GameController.Instance.SoundPlay("SoundHitSword");
                 col.gameObject.GetComponent<Rigidbody2D>().isKinematic = false;
                 col.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(-100, 100));
-                if (!GameController.Instance.isRobinGood)
+                if (!isTranduil && !GameController.Instance.isRobinGood)
                 {
                     GameController.Instance.ChooseArrow(GameController.Instance.numArrow);
                 }
@@ -367,7 +365,7 @@ public class ArrowController : MonoBehaviour
                 gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(-100, 100));
                 Destroy(gameObject);
             }
-            if (!GameController.Instance.isRobinGood)
+            if (!isTranduil && !GameController.Instance.isRobinGood)
             {
                 GameController.Instance.ChooseArrow(GameController.Instance.numArrow);
             }

@@ -243,7 +243,8 @@ public class BotController : MonoBehaviour
             hand.GetComponent<Transform>().localPosition = new Vector3(hand.GetComponent<Transform>().localPosition.x - 0.01f, hand.GetComponent<Transform>().localPosition.y, hand.GetComponent<Transform>().localPosition.z);
         }
         timerShoot += Time.deltaTime;
-        if (timerShoot >= 2f)
+        // A dead bot shoots no more.
+        if (timerShoot >= 2f && HP > 0)
         {
             timerShoot = 0;
             Shoot();

@@ -615,6 +615,8 @@ public class GameController : MonoBehaviour
             currentLightHelm = Instantiate(lightHelm, Hat.transform.position, Quaternion.identity);
             currentLightHelm.GetComponent<SpriteRenderer>().sprite = hatsOnPlayer[id];
             currentLightHelm.tag = "LightHelm";
+            Hat.tag = "Untagged";
+            isTranduil = false;
             Save();
         }
         else if (id == 1 || id == 6 || id == 7 || id == 9)
@@ -640,6 +642,7 @@ public class GameController : MonoBehaviour
         {
             isRambo = true;
             Hat.GetComponent<SpriteRenderer>().sprite = hatsOnPlayer[id];
+            Hat.tag = "Untagged";
             isTranduil = false;
         }
     }

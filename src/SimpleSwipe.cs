@@ -68,6 +68,7 @@ public class SimpleSwipe : MonoBehaviour
                 // Releasing the button turns tracking off, and SetOnOff(true) is needed to resume
                 // it.
                 isOn = false;
+                b = false;
                 dy = 0;
                 dx = 0;
                 sumDx = 0;

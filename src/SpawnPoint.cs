@@ -4,10 +4,12 @@ public class SpawnPoint : MonoBehaviour
 {
     public GameObject[] zomby;
     public float timer;
+    float delay;
 
     void Start ()
     {
         timer = 0;
+        delay = Random.Range(10, 30);
     }
 
     void Update ()
@@ -18,14 +20,15 @@ public class SpawnPoint : MonoBehaviour
             {
                 timer += Time.deltaTime;
 
-                // The integer Range excludes 30 and is redrawn every frame, so a spawn comes after
+                // The integer Range excludes 30 and is drawn once a spawn, so a spawn comes after
                 // 10 to 29 seconds.
-                if (timer >= Random.Range(10, 30))
+                if (timer >= delay)
                 {
                     // No more spawns until a bot's death sets this again.
                     GameController.Instance.isNewZombie = false;
                     Instantiate(zomby[Random.Range(0, zomby.Length)], gameObject.transform.position, Quaternion.identity);
                     timer = 0;
+                    delay = Random.Range(10, 30);
                 }
             }
         }

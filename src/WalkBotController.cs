@@ -59,6 +59,8 @@ public class WalkBotController : MonoBehaviour
                     GameController.Instance.hpArchery = 0;
                     Destroy(gameObject);
                     isPoint = false;
+                    // Destroy waits for the end of the frame; the attack must not start again.
+                    return;
                 }
             }
         }

@@ -7,6 +7,21 @@ public class GameTests
 {
     static BotController Bot(GameController game) => game.currentBot.GetComponent<BotController>();
 
+    /// <summary>
+    /// Waits, with zombies on, until the spawn point's first walk bot comes, 10 to 29 seconds in.
+    /// </summary>
+    static WalkBotController Walker(GameController game)
+    {
+        game.isZomby = true;
+        Scenes.Commands("wait 9.9");
+        Assert.Null(Object.FindObjectOfType<WalkBotController>());
+        for (int second = 0; second < 20 && Object.FindObjectOfType<WalkBotController>() == null; second++)
+        {
+            Scenes.Commands("wait 1");
+        }
+        return Object.FindObjectOfType<WalkBotController>();
+    }
+
     static void Choose(int arrow)
     {
         Scenes.Commands("click GameController ChangeIsChoose", "click GameController ChooseArrow " + arrow);
@@ -77,6 +92,15 @@ public class GameTests
     public void TheSwipeDrawsTheHandAndTiltsTheBowWithinTheClamp()
     {
         GameController game = Scenes.Game();
+        Host.mouseDown = true;
+        Host.Frame(0.02f);
+        Host.mouseUp = true;
+        Host.Frame(0.02f);
+        Host.mousePosition = new Vector3(500, 0, 0);
+        SimpleSwipe.Instance.SetOnOff(true);
+        Host.Frame(0.02f);
+        Assert.Equal(0, SimpleSwipe.Instance.sumDx);
+
         SimpleSwipe.Instance.sumDx = -1500;
         SimpleSwipe.Instance.sumDy = -5000;
         Host.Frame(0.02f);
@@ -157,7 +181,7 @@ public class GameTests
     [Fact]
     public void BotHelmetsAreKnockedOffOrBlockUnlessARamboHatIsOn()
     {
-        GameController game = Scenes.Game(("hat5", 1));
+        GameController game = Scenes.Game(("hat5", 1), ("hat3", 1));
         Object.Instantiate(game.allTypesBots[1], new Vector3(5, 0, 0), Quaternion.identity);
         Object.Instantiate(game.allTypesBots[2], new Vector3(6, 0, 0), Quaternion.identity);
         GameObject helm = Host.objects.Last(g => g.CompareTag("BotLightHelm"));
@@ -172,6 +196,12 @@ public class GameTests
         Assert.True(game.btnSwipe.activeInHierarchy);
 
         Scenes.Commands("click GameController ChooseHat 4", "swipe -150 0", "touch Arrow BotFullHelm");
+        Assert.False(game.btnSwipe.activeInHierarchy);
+
+        Object.Instantiate(game.allTypesBots[1], new Vector3(5, 0, 0), Quaternion.identity);
+        Scenes.Commands("click GameController ChooseHat 2", "swipe -150 0", "touch Arrow BotLightHelm");
+        Assert.False(game.btnSwipe.activeInHierarchy);
+        Scenes.Commands("touch Arrow Target", "swipe -150 0", "touch Arrow BotFullHelm");
         Assert.False(game.btnSwipe.activeInHierarchy);
     }
 
@@ -190,8 +220,12 @@ public class GameTests
         Assert.Equal(bot.tor, body.torque);
         Assert.NotSame(arrow, bot.currentArrow);
 
+        Scenes.Commands("wait 1.5");
+        arrow = bot.currentArrow;
         bot.HP = 0;
         string printed = Scenes.Commands("wait 0.5");
+        Assert.Same(arrow, bot.currentArrow);
+        Assert.True(arrow.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Equal(1, Scenes.Count(printed, "[sound] SoundDeath") + Scenes.Count(printed, "[sound] SoundDeath1"));
         Assert.All(bot.bodys, part => Assert.Equal("Null", part.tag));
         Assert.All(bot.bodys, part => Assert.False(part.GetComponent<Rigidbody2D>().isKinematic));
@@ -323,9 +357,13 @@ public class GameTests
         Scenes.Commands("click GameController ChooseHat 8");
         Assert.True(game.isRambo);
         Assert.False(game.isTranduil);
+        Assert.Equal("Untagged", game.Hat.tag);
         string inventory = Scenes.Commands("click GameController EnterInventory");
         Assert.Contains("Hat8=chosen", inventory);
         Assert.Equal(2, inventory.Split("=chosen").Length);
+        Scenes.Commands("click GameController ChooseHat 3", "click GameController ChooseHat 0");
+        Assert.False(game.isTranduil);
+        Assert.Equal("Untagged", game.Hat.tag);
 
         game.countFirstHat = 0;
         Scenes.Commands("wait 0.02");
@@ -449,32 +487,29 @@ public class GameTests
     public void WalkBotsSpawnWalkAndDieOnce()
     {
         GameController game = Scenes.Game();
-        game.isZomby = true;
-        Scenes.Commands("wait 9.9");
-        Assert.Null(Object.FindObjectOfType<WalkBotController>());
-        Scenes.Commands("wait 5");
-        WalkBotController walker = Object.FindObjectOfType<WalkBotController>();
+        WalkBotController walker = Walker(game);
         Assert.False(game.isNewZombie);
         float x = walker.transform.position.x;
         Scenes.Commands("wait 1");
         Assert.Equal(x - 50f / 80, walker.transform.position.x, 3);
 
+        WalkBotController other = Object.Instantiate(Object.FindObjectOfType<SpawnPoint>().zomby[0], new Vector3(8, -1, 0), Quaternion.identity).GetComponent<WalkBotController>();
         Scenes.Commands("swipe -150 0", "touch Arrow BodyWalkBot");
-        Assert.Equal(1, walker.hp);
+        Assert.Equal(1, other.hp);
         string printed = Scenes.Commands("swipe -150 0", "touch Arrow HeadWalkBot", "wait 1");
-        Assert.Equal(-1, walker.hp);
+        Assert.Equal(-1, other.hp);
+        Assert.Equal(2, walker.hp);
         Assert.Equal(1, Scenes.Count(printed, "[sound] SoundDeath1") + Scenes.Count(printed, "[sound] SoundDeathZombie"));
         Assert.True(game.isNewZombie);
         Scenes.Commands("wait 1.1");
-        Assert.True(walker == null);
+        Assert.True(other == null);
     }
 
     [Fact]
     public void AWalkBotAtTheArcherKillsHim()
     {
-        GameController game = Scenes.Game();
-        game.isZomby = true;
-        string printed = Scenes.Commands("wait 30");
+        Walker(Scenes.Game());
+        string printed = Scenes.Commands("wait 19.5");
         Assert.Contains("[sound] SoundSword", printed);
         Assert.DoesNotContain("WindowLose", printed);
         printed = Scenes.Commands("wait 2");
